@@ -467,7 +467,7 @@ namespace TalriVel
     /// </summary>
     private void butInfo_Click(object sender, EventArgs e)
     {
-      FormInfo formInfo = new FormInfo();
+      FormInfo_Big formInfo = new FormInfo_Big();
       string text = "";
       string szPaleta = "";
       string szZ = "";
