@@ -467,39 +467,48 @@ namespace TalriVel
     /// </summary>
     private void butInfo_Click(object sender, EventArgs e)
     {
-      FormInfo_Big formInfo = new FormInfo_Big();
-      string text = "";
-      string szPaleta = "";
-      string szZ = "";
-      string szDo = "";
-      string szZbozi = "";
-      string szJednotka = "";
-      double dPocet = 0.0;
-      int num2 = 0;
-      int num3 = 0;
-      string szOUT = "";
-      DataSet m_ds = null;
-      m_ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                               3, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
-      if (num2 != 0)
+      try
       {
-        System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
-        this.ClearForm();
+        FormInfo_Big formInfo = new FormInfo_Big();
+        string text = "";
+        string szPaleta = "";
+        string szZ = "";
+        string szDo = "";
+        string szZbozi = "";
+        string szJednotka = "";
+        double dPocet = 0.0;
+        int num2 = 0;
+        int num3 = 0;
+        string szOUT = "";
+        DataSet m_ds = null;
+        m_ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
+                                                                 3, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
+        if (num2 != 0)
+        {
+          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+          this.ClearForm();
+          this.txtPaleta.Focus();
+        }
+        else
+        {
+          // The scan handler is detached and the bar disabled while the modal dialog is open, so
+          // scans do not act on this hidden screen. Both are restored afterwards in reverse order.
+          this.UnRegisterEventScanner();
+          _scanner.DisableBar();
+          formInfo.szInfo = text;
+          formInfo.dsZbozi = m_ds;
+          formInfo.ShowDialog();
+          this.RegisterEventScanner();
+          _scanner.EnableBar();
+        }
         this.txtPaleta.Focus();
+        formInfo.Dispose();
       }
-      else
+      catch (System.Exception ex)
       {
-        // The scan handler is detached and the bar disabled while the modal dialog is open, so
-        // scans do not act on this hidden screen. Both are restored afterwards in reverse order.
-        this.UnRegisterEventScanner();
-        _scanner.DisableBar();
-        formInfo.szInfo = text;
-        formInfo.dsZbozi = m_ds;
-        formInfo.ShowDialog();
-        this.RegisterEventScanner();
-        _scanner.EnableBar();
+        System.Windows.Forms.MessageBox.Show(ex.Message);
+        System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
       }
-      this.txtPaleta.Focus();
     }
 
     /// <summary>
@@ -509,27 +518,35 @@ namespace TalriVel
     /// <param name="e"></param>
     private void butPrerusit_Click(object sender, EventArgs e)
     {
-      string text = "";
-      string szPaleta = "";
-      string szZ = "";
-      string szDo = "";
-      string szZbozi = "";
-      string szJednotka = "";
-      double dPocet = 0.0;
-      int num2 = 0;
-      int num3 = 0;
-      string szOUT = "";
-      this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                               7, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
-      if (num3 != 0)
+      try
       {
-        System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
-        this.ClearForm();
-        this.txtPaleta.Focus();
-      }
-      else
-        DialogResult = DialogResult.OK;
+        string text = "";
+        string szPaleta = "";
+        string szZ = "";
+        string szDo = "";
+        string szZbozi = "";
+        string szJednotka = "";
+        double dPocet = 0.0;
+        int num2 = 0;
+        int num3 = 0;
+        string szOUT = "";
+        this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
+                                                                 7, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
+        if (num3 != 0)
+        {
+          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+          this.ClearForm();
+          this.txtPaleta.Focus();
+        }
+        else
+          DialogResult = DialogResult.OK;
 
+      }
+      catch (System.Exception ex)
+      {
+        System.Windows.Forms.MessageBox.Show(ex.Message);
+        System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+      }
     }
 
     /// <summary>
@@ -539,90 +556,55 @@ namespace TalriVel
     /// <param name="e"></param>
     private void btnSeznamPal_Click(object sender, EventArgs e)
     {
-
-      FrmSeznamPalet formPalety = new FrmSeznamPalet(terminalWS);
-
-      //Vytvoření proměnných pro uložení dat
-      string text = "";
-      string szPaleta = "";
-      string szZ = "";
-      string szDo = "";
-      string szZbozi = "";
-      string szJednotka = "";
-      double dPocet = 0.0;
-      int num2 = 0;
-      int num3 = 0;
-      string szOUT = "";
-      DataSet m_ds = null;
-
-      //Odeslání 4 zobrazí seznam neuskladnených palet
-      m_ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(
-          this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-           4, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT
-          );
-
-
-      DialogResult dialogResult;
-
-      //Je li chybný kód tak informuje uživatele a vyčistí formulář
-      if (num2 != 0)
+      try
       {
-        System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
-        this.ClearForm();
-        this.txtPaleta.Focus();
-      }
-      else
-      {
-        this.UnRegisterEventScanner();  //Odregistruje scanner - jinak skener neustále generuje akci
-        _scanner.DisableBar();
-        formPalety.SeznamPalDataset = m_ds;
-        dialogResult = formPalety.ShowDialog();
-        // The handler is re-attached here, but the bar is enabled only at the end of this branch,
-        // after any follow-up request.
-        this.RegisterEventScanner(); //Zaregistruje zachycení událostí scanneru
 
-        if (dialogResult == DialogResult.OK)
+        FrmSeznamPalet formPalety = new FrmSeznamPalet(terminalWS);
+
+        //Vytvoření proměnných pro uložení dat
+        string text = "";
+        string szPaleta = "";
+        string szZ = "";
+        string szDo = "";
+        string szZbozi = "";
+        string szJednotka = "";
+        double dPocet = 0.0;
+        int num2 = 0;
+        int num3 = 0;
+        string szOUT = "";
+        DataSet m_ds = null;
+
+        //Odeslání 4 zobrazí seznam neuskladnených palet
+        m_ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(
+            this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
+             4, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT
+            );
+
+
+        DialogResult dialogResult;
+
+        //Je li chybný kód tak informuje uživatele a vyčistí formulář
+        if (num2 != 0)
         {
-          // The chosen move ID is sent with action 1 so the server loads that move instead of the
-          // next planned one.
-          _IDPresunLotoPalOut = formPalety.IDPresunLotoPal;
-
-          this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                   1, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
-
-
-          //Je li chybný kód tak informuje uživatele a vyčistí formulář
-          if (num2 != 0)
-          {
-            System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
-            this.ClearForm();
-            this.txtPaleta.Focus();
-          }
-          else
-          {
-            this.txtPaleta.Focus();
-            this.lblInfo.Text = text;
-            this.txtPaleta.Text = szPaleta;
-            this.txtZbozi.Text = szZbozi;
-            this.txtPocet.Text = dPocet.ToString();
-            this.txtJednotka.Text = szJednotka;
-            this.txtZ.Text = szZ;
-            this.txtDo.Text = szDo;
-
-            // The move ID is replaced by the value the server returns.
-            this._IDPresunLotoPalOut = num3;
-
-            this.txtPaleta.Focus();
-          }
+          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+          this.ClearForm();
+          this.txtPaleta.Focus();
         }
         else
         {
-          // If the list dialog was closed without a choice and no pallet is shown, the next
-          // planned move is loaded with the ID reset to 0. If a pallet is already shown, that move
-          // is kept as it is.
-          if (String.IsNullOrEmpty(txtPaleta.Text))
+          this.UnRegisterEventScanner();  //Odregistruje scanner - jinak skener neustále generuje akci
+          _scanner.DisableBar();
+          formPalety.SeznamPalDataset = m_ds;
+          dialogResult = formPalety.ShowDialog();
+          // The handler is re-attached here, but the bar is enabled only at the end of this branch,
+          // after any follow-up request.
+          this.RegisterEventScanner(); //Zaregistruje zachycení událostí scanneru
+
+          if (dialogResult == DialogResult.OK)
           {
-            _IDPresunLotoPalOut = 0;
+            // The chosen move ID is sent with action 1 so the server loads that move instead of the
+            // next planned one.
+            _IDPresunLotoPalOut = formPalety.IDPresunLotoPal;
 
             this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
                                                                      1, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
@@ -646,18 +628,63 @@ namespace TalriVel
               this.txtZ.Text = szZ;
               this.txtDo.Text = szDo;
 
+              // The move ID is replaced by the value the server returns.
               this._IDPresunLotoPalOut = num3;
 
               this.txtPaleta.Focus();
-
             }
           }
           else
           {
-            txtPaleta.Focus();
-          }
-        }
+            // If the list dialog was closed without a choice and no pallet is shown, the next
+            // planned move is loaded with the ID reset to 0. If a pallet is already shown, that move
+            // is kept as it is.
+            if (String.IsNullOrEmpty(txtPaleta.Text))
+            {
+              _IDPresunLotoPalOut = 0;
 
+              this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
+                                                                       1, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
+
+
+              //Je li chybný kód tak informuje uživatele a vyčistí formulář
+              if (num2 != 0)
+              {
+                System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+                this.ClearForm();
+                this.txtPaleta.Focus();
+              }
+              else
+              {
+                this.txtPaleta.Focus();
+                this.lblInfo.Text = text;
+                this.txtPaleta.Text = szPaleta;
+                this.txtZbozi.Text = szZbozi;
+                this.txtPocet.Text = dPocet.ToString();
+                this.txtJednotka.Text = szJednotka;
+                this.txtZ.Text = szZ;
+                this.txtDo.Text = szDo;
+
+                this._IDPresunLotoPalOut = num3;
+
+                this.txtPaleta.Focus();
+
+              }
+            }
+            else
+            {
+              txtPaleta.Focus();
+            }
+          }
+
+          _scanner.EnableBar();
+        }
+        formPalety.Dispose();
+      }
+      catch (System.Exception ex)
+      {
+        System.Windows.Forms.MessageBox.Show(ex.Message);
+        System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
         _scanner.EnableBar();
       }
     }
@@ -676,37 +703,26 @@ namespace TalriVel
     /// </summary>
     private void btnZrusitPresun_Click(object sender, EventArgs e)
     {
-      bool ab = System.Windows.Forms.MessageBox.Show("Chcete opravdu zrušit přesun?", "Zrušit přesun", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2)
-      == System.Windows.Forms.DialogResult.Yes;
-      if (ab)
+      try
       {
-        string text = "";
-        string szPaleta = "";
-        string szZ = "";
-        string szDo = "";
-        string szZbozi = "";
-        string szJednotka = "";
-        double dPocet = 0.0;
-        int num2 = 0;
-        int num3 = 0;
-        string szOUT = "";
-        // Action 5 cancels the move for the current ID. Only after it succeeds is the next plan
-        // loaded.
-        this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                 5, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
-
-        ab = num3 != 0;
+        bool ab = System.Windows.Forms.MessageBox.Show("Chcete opravdu zrušit přesun?", "Zrušit přesun", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2)
+        == System.Windows.Forms.DialogResult.Yes;
         if (ab)
         {
-          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
-          ClearForm();
-          this.txtPaleta.Focus();
-        }
-        else
-        {
-          // Move ID 0 lets the server choose the next move to show.
+          string text = "";
+          string szPaleta = "";
+          string szZ = "";
+          string szDo = "";
+          string szZbozi = "";
+          string szJednotka = "";
+          double dPocet = 0.0;
+          int num2 = 0;
+          int num3 = 0;
+          string szOUT = "";
+          // Action 5 cancels the move for the current ID. Only after it succeeds is the next plan
+          // loaded.
           this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                   1, 1, 0, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
+                                                                   5, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
 
           ab = num3 != 0;
           if (ab)
@@ -717,23 +733,42 @@ namespace TalriVel
           }
           else
           {
-            this.txtPaleta.Focus();
-            this.lblInfo.Text = text;
-            this.txtPaleta.Text = szPaleta;
-            this.txtZbozi.Text = szZbozi;
-            this.txtPocet.Text = dPocet.ToString();
-            this.txtJednotka.Text = szJednotka;
-            this.txtZ.Text = szZ;
-            this.txtDo.Text = szDo;
+            // Move ID 0 lets the server choose the next move to show.
+            this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
+                                                                     1, 1, 0, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
 
-            this._IDPresunLotoPalOut = num2;
+            ab = num3 != 0;
+            if (ab)
+            {
+              System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+              ClearForm();
+              this.txtPaleta.Focus();
+            }
+            else
+            {
+              this.txtPaleta.Focus();
+              this.lblInfo.Text = text;
+              this.txtPaleta.Text = szPaleta;
+              this.txtZbozi.Text = szZbozi;
+              this.txtPocet.Text = dPocet.ToString();
+              this.txtJednotka.Text = szJednotka;
+              this.txtZ.Text = szZ;
+              this.txtDo.Text = szDo;
 
-            this.txtPaleta.Focus();
+              this._IDPresunLotoPalOut = num2;
+
+              this.txtPaleta.Focus();
+            }
           }
         }
+        else
+          this.txtPaleta.Focus();
       }
-      else
-        this.txtPaleta.Focus();
+      catch (System.Exception ex)
+      {
+        System.Windows.Forms.MessageBox.Show(ex.Message);
+        System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+      }
     }
 
     /// <summary>

@@ -587,11 +587,10 @@ namespace TalriVel
 
             try
             {
-                // A pallet without goods stops the close before any service call. iStatus is still
-                // 0 at this point.
+                // A pallet without goods stops the close before any service call.
                 if (txtPaleta.Text.Length != 0 && txtZbozi.Text.Length == 0)
                 {
-                    System.Windows.Forms.MessageBox.Show(cisChyba.GetErrText(iStatus));
+                    System.Windows.Forms.MessageBox.Show("Naskenujte zboží!");
                     txtZbozi.Focus();
                     return;
                 }
@@ -624,12 +623,14 @@ namespace TalriVel
                     {
                         iStatus = terminalWS.WebServiceTerminal.BHTKontrolaPrijemky(m_nIDUser, m_nIDPrijem, m_nIDBht, "", (int)EnumPrijem.OpravduUzavrit, m_szPaleta, ref szChyba, ref szZprava, ref dPotvrzena, ref iKodKos);
 
-                        // The form is cleared and the dialog result set to OK even when the
-                        // confirmed close returns a non-zero status.
+                        // The form is cleared and the dialog result set to OK only when the
+                        // confirmed close succeeds.
                         if (iStatus != 0) System.Windows.Forms.MessageBox.Show(cisChyba.GetErrText(iStatus));
-
-                        ClearForm();
-                        this.DialogResult = DialogResult.OK;
+                        else
+                        {
+                            ClearForm();
+                            this.DialogResult = DialogResult.OK;
+                        }
                     }
                 }
                 else if (iStatus != 0)
@@ -692,32 +693,38 @@ namespace TalriVel
             double dAlarm = 0;
             int nIDKOD_KOSU = 0;
 
-            // With no pallet or no goods scanned, nothing happens. After a successful save only
-            // the pallet fields are cleared, so the receipt stays open and the next pallet can be
-            // scanned.
-            if (txtPaleta.Text.Length != 0 && txtZbozi.Text.Length != 0)
+            try
             {
-                iStatus = terminalWS.WebServiceTerminal.BHTKontrolaPrijemky(m_nIDUser, m_nIDPrijem, m_nIDBht, txtZbozi.Text, (int)EnumPrijem.UlozeniZbozi, m_szPaleta, ref szChyba, ref szZprava, ref dAlarm, ref nIDKOD_KOSU);
+                // With no pallet or no goods scanned, nothing happens. After a successful save only
+                // the pallet fields are cleared, so the receipt stays open and the next pallet can be
+                // scanned.
+                if (txtPaleta.Text.Length != 0 && txtZbozi.Text.Length != 0)
+                {
+                    iStatus = terminalWS.WebServiceTerminal.BHTKontrolaPrijemky(m_nIDUser, m_nIDPrijem, m_nIDBht, txtZbozi.Text, (int)EnumPrijem.UlozeniZbozi, m_szPaleta, ref szChyba, ref szZprava, ref dAlarm, ref nIDKOD_KOSU);
 
-                if (iStatus != 0)
-                {
-                    System.Windows.Forms.MessageBox.Show(cisChyba.GetErrText(iStatus));
-                    return;
-                }
-                else
-                {
-                    // m_szPaleta is emptied together with the pallet box, so the next pallet check
-                    // sends an empty pallet.
-                    txtZbozi.Text = "";
-                    lblInfo.Text = "";
-                    txtPaleta.Text = "";
-                    txtKus.Text = "";
-                    m_szPaleta = "";
-                    txtPaleta.Focus();
-                }
+                    if (iStatus != 0)
+                    {
+                        System.Windows.Forms.MessageBox.Show(cisChyba.GetErrText(iStatus));
+                        return;
+                    }
+                    else
+                    {
+                        // m_szPaleta is emptied together with the pallet box, so the next pallet check
+                        // sends an empty pallet.
+                        txtZbozi.Text = "";
+                        lblInfo.Text = "";
+                        txtPaleta.Text = "";
+                        txtKus.Text = "";
+                        m_szPaleta = "";
+                        txtPaleta.Focus();
+                    }
                 
+                }
             }
-
+            catch (Exception exc)
+            {
+                System.Windows.Forms.MessageBox.Show("Zachycena chyba: " + exc.Message, "!!! butUlozPaletu_Click !!!");
+            }
         }
 
         private void RegisterEventScanner()

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Xunit;
 
@@ -84,6 +85,32 @@ namespace TalriVel.Tests
                 t.WaitFor(() => t.Focused("txtDo"));
                 t.Click("butPrerusit");
             });
+        }
+
+        [Fact]
+        public void ALostServiceIsReportedOnEachButtonAndTheScreenGoesOn()
+        {
+            DialogResult result = Terminal.Run("presun", t =>
+            {
+                t.WaitFor(() => t.Text("txtPaleta") == Paleta1);
+                Action restore = t.LoseService();
+                foreach (string button in new[] { "butInfo", "btnSeznamPal", "btnZrusitPresun", "butPrerusit" })
+                {
+                    t.Click(button);
+                    if (button == "btnZrusitPresun")
+                    {
+                        t.Answer(DialogResult.Yes);
+                    }
+                    t.Answer(DialogResult.OK);
+                    Assert.Equal("Není signál. Nelze zpracovat požadavek.", t.Answer(DialogResult.OK));
+                }
+                restore();
+                t.Click("butStorno");
+                t.Scan("txtPaleta", Paleta1);
+                t.WaitFor(() => t.Focused("txtDo"));
+                t.Click("butPrerusit");
+            });
+            Assert.Equal(DialogResult.OK, result);
         }
 
         [Fact]

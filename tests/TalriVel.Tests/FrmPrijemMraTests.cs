@@ -35,6 +35,24 @@ namespace TalriVel.Tests
         }
 
         [Fact]
+        public void ALostServiceWhileSavingIsReportedAndTheGoodsStay()
+        {
+            DialogResult result = Terminal.Run("prijem", t =>
+            {
+                t.Scan("txtPrijemka", "PR0001");
+                t.Scan("txtPaleta", Paleta1);
+                t.Scan("txtZbozi", "0208594000000011\u001d3724");
+                t.WaitFor(() => t.Text("txtKus") == "24");
+                t.LoseService();
+                t.Click("butUlozPaletu");
+                Assert.StartsWith("Zachycena chyba: ", t.Answer(DialogResult.OK));
+                Assert.Equal("0208594000000011 3724", t.Text("txtZbozi"));
+                t.Key('0');
+            });
+            Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
         public void AShortReceiptClosesOnlyWhenTheUserConfirms()
         {
             DialogResult result = Terminal.Run("prijem", t =>

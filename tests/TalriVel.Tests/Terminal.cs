@@ -64,6 +64,19 @@ namespace TalriVel.Tests
             }
         }
 
+        /// <summary>
+        /// The screen's web service stops answering, as when the signal is lost, until the
+        /// returned action brings it back.
+        /// </summary>
+        public Action LoseService()
+        {
+            object service = this.Screen.GetType().GetField("terminalWS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this.Screen);
+            PropertyInfo terminal = service.GetType().GetProperty("WebServiceTerminal");
+            object answering = terminal.GetValue(service);
+            terminal.SetValue(service, null);
+            return () => terminal.SetValue(service, answering);
+        }
+
         public Form Open<T>()
         {
             Form form = null;
