@@ -53,7 +53,7 @@ namespace TalriVel
     private IContainer components = null;
 
 
-    private System.Globalization.CultureInfo i;
+    private System.Globalization.CultureInfo m_cultureInfo;
 
     /// <summary>
     /// The scanner is created and subscribed here, but it is only enabled in Load, after the
@@ -193,11 +193,11 @@ namespace TalriVel
       get
       {
 
-        return this.i;
+        return this.m_cultureInfo;
       }
       set
       {
-        this.i = value;
+        this.m_cultureInfo = value;
       }
     }
 
@@ -223,10 +223,9 @@ namespace TalriVel
 
         // Only results 0 and 3 let the screen open. Any other result closes the form with Cancel
         // before the scanner is enabled.
-        int num = this.m_ValidVersion.CheckVersion(executingAssembly);
+        int iStatus = this.m_ValidVersion.CheckVersion(executingAssembly);
 
-        bool ag = num == 0 || num == 3;
-        if (!ag)
+        if (iStatus != 0 && iStatus != 3)
         {
           this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
           this.Close();
@@ -246,19 +245,17 @@ namespace TalriVel
         string szZbozi = "";
         string szJednotka = "";
         double dPocet = 0.0;
-        int num2 = 0;
-        int num3 = 0;
+        int nChyba = 0;
+        int nIDPresun = 0;
         string szOUT = "";
         // Action 1 loads the next planned move. The move ID argument is 0 here, so the server
-        // chooses the move. In this call, num3 receives the new move ID (second ref slot) and num2
-        // receives the error code (last int slot).
+        // chooses the move and returns its ID in nIDPresun.
         this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text,
-                                    this.txtDo.Text, 1, 1, 0, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
+                                    this.txtDo.Text, 1, 1, 0, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
 
-        ag = num2 == 0;
-        if (!ag)
+        if (nChyba != 0)
         {
-          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
           this.ClearForm();
           this.txtPaleta.Focus();
         }
@@ -274,7 +271,7 @@ namespace TalriVel
           this.txtDo.Text = szDo;
 
           // Keep the returned ID so later actions refer to the move now shown.
-          this._IDPresunLotoPalOut = num3;
+          this._IDPresunLotoPalOut = nIDPresun;
 
           this.txtPaleta.Focus();
         }
@@ -282,8 +279,7 @@ namespace TalriVel
       catch (System.Exception ex)
       {
         System.Windows.Forms.MessageBox.Show(ex.Message);
-        System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
-        System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", buttons, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+        System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
         this.Close();
       }
     }
@@ -294,7 +290,7 @@ namespace TalriVel
     /// </summary>
     private void NastavVelikostFormulare()
     {
-      NERO.WindowsCE.Interop.FullScreen.StartFullScreen((Control)this);
+      NERO.WindowsCE.Interop.FullScreen.StartFullScreen(this);
       System.Drawing.Size size = new System.Drawing.Size(this.Size.Width, this.Size.Height - 20);
       this.Size = size;
     }
@@ -350,22 +346,19 @@ namespace TalriVel
           string szZbozi = "";
           string szJednotka = "";
           double dPocet = 0.0;
-          int num2 = 0;
-          int num3 = 0;
+          int nIDPresun = 0;
+          int nChyba = 0;
           string szOUT = "";
-          bool ag;
           if (this.txtPaleta.Focused)
           {
-            // Action 6 checks the scanned pallet code against the current move. Here the slots are
-            // named the other way round: num2 gets the ID slot and num3 gets the error code.
+            // Action 6 checks the scanned pallet code against the current move.
             this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, e.ScannerCode,
-                                                               6, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
+                                                               6, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
 
-            ag = num3 == 0;
-            if (!ag)
+            if (nChyba != 0)
             {
               _scanner.ErrorBeep();
-              System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+              System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
               this.txtPaleta.Focus();
             }
             else
@@ -378,8 +371,7 @@ namespace TalriVel
           else if (this.txtDo.Focused)
           {
             // A target scan makes sense only after a pallet is on screen.
-            ag = this.txtPaleta.Text.Length == 0;
-            if (ag)
+            if (this.txtPaleta.Text.Length == 0)
             {
               System.Windows.Forms.MessageBox.Show("Zadejte číslo palety!");
               this.txtPaleta.Focus();
@@ -388,19 +380,17 @@ namespace TalriVel
             {
               // Cleared so an error code from an earlier call cannot be mistaken for the result of
               // this one.
-              num3 = 0;
+              nChyba = 0;
               // The scanned code must equal the displayed target text exactly, so a different
               // position is rejected without calling the server.
-              ag = this.txtDo.Text == e.ScannerCode;
-              if (ag)
+              if (this.txtDo.Text == e.ScannerCode)
               {
                 // Action 2 confirms the move for the current move ID.
                 this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                               2, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
-                ag = num3 == 0;
-                if (!ag)
+                                                               2, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
+                if (nChyba != 0)
                 {
-                  System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+                  System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
                   // The target field is cleared on failure so the worker can scan the position
                   // again.
                   this.txtDo.Text = "";
@@ -411,11 +401,10 @@ namespace TalriVel
                   // After a successful confirmation, the next planned move is loaded straight away
                   // with move ID 0, the same as in Load.
                   this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                               1, 1, 0, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
-                  ag = num3 == 0;
-                  if (!ag)
+                                                               1, 1, 0, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
+                  if (nChyba != 0)
                   {
-                    System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+                    System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
                     this.ClearForm();
                     this.txtPaleta.Focus();
                   }
@@ -430,8 +419,7 @@ namespace TalriVel
                     this.txtZ.Text = szZ;
                     this.txtDo.Text = szDo;
 
-                    // num2 holds the ID slot in this method.
-                    this._IDPresunLotoPalOut = num2;
+                    this._IDPresunLotoPalOut = nIDPresun;
                     this.txtPaleta.Focus();
                   }
                 }
@@ -447,8 +435,7 @@ namespace TalriVel
         catch (System.Exception ex)
         {
           System.Windows.Forms.MessageBox.Show(ex.Message);
-          System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
-          System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", buttons, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+          System.Windows.Forms.MessageBox.Show("Není signál. Nelze zpracovat požadavek.", "CHYBA SPOJENÍ", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button2);
         }
       }
       finally
@@ -477,15 +464,14 @@ namespace TalriVel
         string szZbozi = "";
         string szJednotka = "";
         double dPocet = 0.0;
-        int num2 = 0;
-        int num3 = 0;
+        int nChyba = 0;
+        int nIDPresun = 0;
         string szOUT = "";
-        DataSet m_ds = null;
-        m_ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                 3, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
-        if (num2 != 0)
+        DataSet ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
+                                                                 3, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
+        if (nChyba != 0)
         {
-          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
           this.ClearForm();
           this.txtPaleta.Focus();
         }
@@ -496,7 +482,7 @@ namespace TalriVel
           this.UnRegisterEventScanner();
           _scanner.DisableBar();
           formInfo.szInfo = text;
-          formInfo.dsZbozi = m_ds;
+          formInfo.dsZbozi = ds;
           formInfo.ShowDialog();
           this.RegisterEventScanner();
           _scanner.EnableBar();
@@ -527,14 +513,14 @@ namespace TalriVel
         string szZbozi = "";
         string szJednotka = "";
         double dPocet = 0.0;
-        int num2 = 0;
-        int num3 = 0;
+        int nIDPresun = 0;
+        int nChyba = 0;
         string szOUT = "";
         this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                 7, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
-        if (num3 != 0)
+                                                                 7, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
+        if (nChyba != 0)
         {
-          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
           this.ClearForm();
           this.txtPaleta.Focus();
         }
@@ -569,24 +555,23 @@ namespace TalriVel
         string szZbozi = "";
         string szJednotka = "";
         double dPocet = 0.0;
-        int num2 = 0;
-        int num3 = 0;
+        int nChyba = 0;
+        int nIDPresun = 0;
         string szOUT = "";
-        DataSet m_ds = null;
 
         //Odeslání 4 zobrazí seznam neuskladnených palet
-        m_ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(
+        DataSet ds = this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(
             this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-             4, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT
+             4, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT
             );
 
 
         DialogResult dialogResult;
 
         //Je li chybný kód tak informuje uživatele a vyčistí formulář
-        if (num2 != 0)
+        if (nChyba != 0)
         {
-          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+          System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
           this.ClearForm();
           this.txtPaleta.Focus();
         }
@@ -594,7 +579,7 @@ namespace TalriVel
         {
           this.UnRegisterEventScanner();  //Odregistruje scanner - jinak skener neustále generuje akci
           _scanner.DisableBar();
-          formPalety.SeznamPalDataset = m_ds;
+          formPalety.SeznamPalDataset = ds;
           dialogResult = formPalety.ShowDialog();
           // The handler is re-attached here, but the bar is enabled only at the end of this branch,
           // after any follow-up request.
@@ -607,13 +592,13 @@ namespace TalriVel
             _IDPresunLotoPalOut = formPalety.IDPresunLotoPal;
 
             this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                     1, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
+                                                                     1, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
 
 
             //Je li chybný kód tak informuje uživatele a vyčistí formulář
-            if (num2 != 0)
+            if (nChyba != 0)
             {
-              System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+              System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
               this.ClearForm();
               this.txtPaleta.Focus();
             }
@@ -629,7 +614,7 @@ namespace TalriVel
               this.txtDo.Text = szDo;
 
               // The move ID is replaced by the value the server returns.
-              this._IDPresunLotoPalOut = num3;
+              this._IDPresunLotoPalOut = nIDPresun;
 
               this.txtPaleta.Focus();
             }
@@ -644,13 +629,13 @@ namespace TalriVel
               _IDPresunLotoPalOut = 0;
 
               this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                       1, 1, _IDPresunLotoPalOut, ref text, ref num3, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num2, ref szOUT);
+                                                                       1, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
 
 
               //Je li chybný kód tak informuje uživatele a vyčistí formulář
-              if (num2 != 0)
+              if (nChyba != 0)
               {
-                System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num2));
+                System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
                 this.ClearForm();
                 this.txtPaleta.Focus();
               }
@@ -665,7 +650,7 @@ namespace TalriVel
                 this.txtZ.Text = szZ;
                 this.txtDo.Text = szDo;
 
-                this._IDPresunLotoPalOut = num3;
+                this._IDPresunLotoPalOut = nIDPresun;
 
                 this.txtPaleta.Focus();
 
@@ -705,9 +690,8 @@ namespace TalriVel
     {
       try
       {
-        bool ab = System.Windows.Forms.MessageBox.Show("Chcete opravdu zrušit přesun?", "Zrušit přesun", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2)
-        == System.Windows.Forms.DialogResult.Yes;
-        if (ab)
+        if (System.Windows.Forms.MessageBox.Show("Chcete opravdu zrušit přesun?", "Zrušit přesun", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2)
+        == System.Windows.Forms.DialogResult.Yes)
         {
           string text = "";
           string szPaleta = "";
@@ -716,18 +700,17 @@ namespace TalriVel
           string szZbozi = "";
           string szJednotka = "";
           double dPocet = 0.0;
-          int num2 = 0;
-          int num3 = 0;
+          int nIDPresun = 0;
+          int nChyba = 0;
           string szOUT = "";
           // Action 5 cancels the move for the current ID. Only after it succeeds is the next plan
           // loaded.
           this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                   5, 1, _IDPresunLotoPalOut, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
+                                                                   5, 1, _IDPresunLotoPalOut, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
 
-          ab = num3 != 0;
-          if (ab)
+          if (nChyba != 0)
           {
-            System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+            System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
             ClearForm();
             this.txtPaleta.Focus();
           }
@@ -735,12 +718,11 @@ namespace TalriVel
           {
             // Move ID 0 lets the server choose the next move to show.
             this.terminalWS.WebServiceTerminal.BHTPreskladPalet_Plan(this.nIDUser, this.nIDBht, this.txtPaleta.Text, this.txtDo.Text,
-                                                                     1, 1, 0, ref text, ref num2, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref num3, ref szOUT);
+                                                                     1, 1, 0, ref text, ref nIDPresun, ref szPaleta, ref szZ, ref szDo, ref szZbozi, ref szJednotka, ref dPocet, ref nChyba, ref szOUT);
 
-            ab = num3 != 0;
-            if (ab)
+            if (nChyba != 0)
             {
-              System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(num3));
+              System.Windows.Forms.MessageBox.Show(this.cisChyba.GetErrText(nChyba));
               ClearForm();
               this.txtPaleta.Focus();
             }
@@ -755,7 +737,7 @@ namespace TalriVel
               this.txtZ.Text = szZ;
               this.txtDo.Text = szDo;
 
-              this._IDPresunLotoPalOut = num2;
+              this._IDPresunLotoPalOut = nIDPresun;
 
               this.txtPaleta.Focus();
             }
