@@ -59,9 +59,9 @@ namespace TalriVel
             this.lblInfo = new System.Windows.Forms.Label();
             base.SuspendLayout();
             this.butStorno.Font = new System.Drawing.Font("Tahoma", 15f, System.Drawing.FontStyle.Regular);
-            this.butStorno.Location = new System.Drawing.Point(500, 0x161);
+            this.butStorno.Location = new System.Drawing.Point(500, 353);
             this.butStorno.Name = "butStorno";
-            this.butStorno.Size = new System.Drawing.Size(0x87, 0x45);
+            this.butStorno.Size = new System.Drawing.Size(135, 69);
             this.butStorno.TabIndex = 2;
             this.butStorno.Text = "&0 Storno";
             this.butStorno.Click += new EventHandler(this.butStorno_Click);
@@ -72,9 +72,9 @@ namespace TalriVel
             this.lstInfo.Columns.Add(this.Jednotky);
             this.lstInfo.Font = new System.Drawing.Font("Tahoma", 15f, System.Drawing.FontStyle.Regular);
             this.lstInfo.FullRowSelect = true;
-            this.lstInfo.Location = new System.Drawing.Point(8, 0x52);
+            this.lstInfo.Location = new System.Drawing.Point(8, 82);
             this.lstInfo.Name = "lstInfo";
-            this.lstInfo.Size = new System.Drawing.Size(0x273, 0x109);
+            this.lstInfo.Size = new System.Drawing.Size(627, 265);
             this.lstInfo.TabIndex = 1;
             this.lstInfo.View = System.Windows.Forms.View.Details;
             this.lstInfo.KeyPress += new KeyPressEventHandler(this.but_KeyPress);
@@ -89,9 +89,9 @@ namespace TalriVel
             this.lblInfo.ForeColor = System.Drawing.Color.Black;
             this.lblInfo.Location = new System.Drawing.Point(8, 4);
             this.lblInfo.Name = "lblInfo";
-            this.lblInfo.Size = new System.Drawing.Size(0x273, 0x30);
+            this.lblInfo.Size = new System.Drawing.Size(627, 48);
             base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
-            base.ClientSize = new System.Drawing.Size(0x27e, 0x1a9);
+            base.ClientSize = new System.Drawing.Size(638, 425);
             base.ControlBox = false;
             base.Controls.Add(this.lblInfo);
             base.Controls.Add(this.lstInfo);
@@ -134,8 +134,7 @@ namespace TalriVel
 
         public void SetKey(char cText, KeyPressEventArgs e)
         {
-            char ch1 = cText;
-            switch (ch1)
+            switch (cText)
             {
                 // '0' is the only key handled; all others fall through with Handled left false.
                 case '0':
@@ -168,41 +167,41 @@ namespace TalriVel
                     foreach (DataRow row in table.Rows)
                     {
                         int length = row.ItemArray.Length;
-                        ListViewItem value = new ListViewItem();
+                        ListViewItem item = new ListViewItem();
                         for (int i = 0; i < length; i++)
                         {
                             // Column 0 is never shown; it is stored in _lstInfo as an int, one
                             // entry per row, so its index matches the ListView item index. A null,
                             // DBNull or non-numeric value throws and ends the whole load.
-                            object obj2 = row[i];
+                            object cell = row[i];
                             if (i == 0)
                             {
-                                this._lstInfo.Add(Convert.ToInt32(obj2));
+                                this._lstInfo.Add(Convert.ToInt32(cell));
                             }
                             else if (i == 1)
                             {
                                 // A DataRow gives DBNull rather than null for empty cells, and
                                 // DBNull.ToString() yields an empty string, so both cases show
                                 // blank.
-                                if (obj2 != null)
+                                if (cell != null)
                                 {
-                                    value.Text = obj2.ToString();
+                                    item.Text = cell.ToString();
                                 }
                                 else
                                 {
-                                    value.Text = "";
+                                    item.Text = "";
                                 }
                             }
-                            else if (obj2 != null)
+                            else if (cell != null)
                             {
-                                value.SubItems.Add(obj2.ToString());
+                                item.SubItems.Add(cell.ToString());
                             }
                             else
                             {
-                                value.SubItems.Add("");
+                                item.SubItems.Add("");
                             }
                         }
-                        this.lstInfo.Items.Add(value);
+                        this.lstInfo.Items.Add(item);
                     }
                     if (this.lstInfo.Items.Count > 0)
                     {

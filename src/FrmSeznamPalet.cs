@@ -55,12 +55,12 @@ namespace TalriVel
             foreach (DataRow row in this.SeznamPalDataset.Tables[0].Rows)
             {
                 this._lstPalety.Add(Convert.ToInt32(row[0]));
-                ListViewItem value = new ListViewItem(Convert.ToString(row[1]));
+                ListViewItem item = new ListViewItem(Convert.ToString(row[1]));
                 for (int i = 2; i < row.ItemArray.Length; i++)
                 {
-                    value.SubItems.Add(Convert.ToString(row[i]));
+                    item.SubItems.Add(Convert.ToString(row[i]));
                 }
-                this.lstPalety.Items.Add(value);
+                this.lstPalety.Items.Add(item);
             }
             if (this.lstPalety.Items.Count > 0)
             {
