@@ -223,7 +223,7 @@ namespace TalriVel
             this.Name = "FrmPrijemMra";
             this.Text = "Příjem zboží";
             this.Closed += new System.EventHandler(this.FrmPrijemMra_Closed);
-            this.Load += new System.EventHandler(this.FrmPrijemKos_Load);
+            this.Load += new System.EventHandler(this.FrmPrijemMra_Load);
             this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.frm_KeyPress);
             this.ResumeLayout(false);
 
@@ -360,7 +360,7 @@ namespace TalriVel
         }
 
         /// <summary>
-        /// Not used by the shown code.
+        /// Not used by this screen.
         /// </summary>
         public System.Globalization.CultureInfo CultureInfo
         {
@@ -371,7 +371,7 @@ namespace TalriVel
         //=================================================================
         //***********************    Handlery ******************************
         //=================================================================
-        private void FrmPrijemKos_Load(object sender, System.EventArgs e)
+        private void FrmPrijemMra_Load(object sender, System.EventArgs e)
         {
             int iStatus;
 
